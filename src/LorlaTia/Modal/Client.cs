@@ -5,6 +5,13 @@ using System.Net;
 
 namespace Gest.Modal
 {
+    public class Store
+    {
+        public LogoSystem logo_system { get; set; }
+    }
+    public class Customer
+    {
+    }
     public class LogoSystem
     {
         public string lorlatia { get; set; }
