@@ -1,8 +1,6 @@
 using Gest.Modal;
-using LDD.Modal;
 using LDD.Properties;
 using System;
-using System.Drawing;
 
 namespace LDD
 {
@@ -31,12 +29,12 @@ namespace LDD
             }
 
             Console.WriteLine("Loja: " + OrderManager.ParseDomain());
-            MqttSettings mqtt = OrderManager.GetMqttSettings();
+            var mqtt = OrderManager.GetMqttSettings();
             Console.WriteLine(mqtt == null ? "MQTT desligado" : "MQTT: " + mqtt.broker + ":" + mqtt.port + " " + mqtt.topic);
             foreach (Order order in OrderManager.get_orders())
             {
-                using (Image logo = order.DownloadImage())
-                using (Image footer = order.ImageFooter())
+                using (var logo = order.DownloadImage())
+                using (var footer = order.ImageFooter())
                     Console.WriteLine("Pedido " + order.reference.code + " total " + order.amount.total + " impressora " + OrderManager.RoutePrinter(order)
                         + " logos " + logo.Width + "x" + logo.Height + " " + footer.Width + "x" + footer.Height);
                 OrderManager.confirmOrderPrinted(order.reference.id.ToString());
