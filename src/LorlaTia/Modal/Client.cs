@@ -113,7 +113,7 @@ namespace Gest.Modal
             {
                 using (Stream stream = client.OpenRead(store.logo_system.dark))
                 {
-                    return Image.FromStream(stream);
+                    using (Image image = Image.FromStream(stream)) return new Bitmap(image);
                 }
             }
         }
@@ -124,7 +124,7 @@ namespace Gest.Modal
             {
                 using (Stream stream = client.OpenRead(store.logo_system.lorlatia))
                 {
-                    return Image.FromStream(stream);
+                    using (Image image = Image.FromStream(stream)) return new Bitmap(image);
                 }
             }
         }
