@@ -16,8 +16,7 @@ namespace Gest.Modal
         {
             var client = new RestClient(Constants.store_print_endpoint);
             var request = new RestRequest("/list?key=" + Constants.key, Method.Get);
-            var cities = JsonConvert.DeserializeObject<List<Order>>(client.Execute(request).Content);
-            return cities;
+            return JsonConvert.DeserializeObject<List<Order>>(client.Execute(request).Content);
 
         }
 
