@@ -93,7 +93,7 @@ namespace Gest.Modal
             string toParse = Settings.Default["api_endpoint"].ToString();
             string[] tokens = toParse.Split(new string[] { "beta/" }, StringSplitOptions.None);
             string[] tokensDomain = tokens[1].Split(new char[] { '/' });
-            return tokensDomain[0].ToString();
+            return tokensDomain[0];
         }
 
         public static MqttSettings GetMqttSettings() {
@@ -101,11 +101,11 @@ namespace Gest.Modal
             if (Settings.Default.has_mqtt)
             {
                 MqttSettings settings = new MqttSettings();
-                settings.username = Settings.Default.mqtt_username.ToString();
-                settings.password = Settings.Default.mqtt_password.ToString();
-                settings.broker = Settings.Default.mqtt_broker.ToString();
+                settings.username = Settings.Default.mqtt_username;
+                settings.password = Settings.Default.mqtt_password;
+                settings.broker = Settings.Default.mqtt_broker;
                 settings.port = Settings.Default.mqtt_port;
-                settings.topic = Settings.Default.mqtt_topic.ToString();
+                settings.topic = Settings.Default.mqtt_topic;
                 return settings;
             }
             return null;
