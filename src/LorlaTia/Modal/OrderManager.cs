@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
-using static System.Net.WebRequestMethods;
 namespace Gest.Modal
 {
     class OrderManager
